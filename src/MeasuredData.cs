@@ -161,4 +161,120 @@ namespace GraphLib
             this.fileType = fileType;
         }
     }
+
+    // 測定条件。
+    public class MeasuredDataParameter
+    {
+        private DateTime dataTime; // データの作成日時
+        private string dataTitle; // データのタイトル
+        private double oscAmplitude; // 発振器の振幅 [Vpeak]
+        private double oscDcBias; // 発振器のDCバイアス [V]
+        private short oscWave; // 発振器の波形 0:SIN 1:SQR 2:TRI
+        private double sweepMaxFrequency; // 掃引の最大周波数 [Hz]
+        private double sweepMinFrequency; // 掃引の最小周波数 [Hz]
+        private string sweep; // 掃引の分解能（値と単位）
+        private string integration; // 積分時間（値と単位）
+        private string delay; // 遅延時間（値と単位）
+        private short harmonicOrder; // 高調波解析の次数
+        private short measurementMode; // 測定モード 0:CH1&CH2 1:CH1&OSC 2:OSC&CH2
+        private int autoIntegration; // 自動積分 0:OFF 1:ON
+        private int slowSweep; // スロースイープ 0:OFF 1:ON
+        private int amplitudeCompression; // 振幅圧縮 0:OFF 1:ON
+
+        public DateTime getDataTime()
+        {
+            return dataTime;
+        }
+
+        public string DataTitle
+        {
+            get { return dataTitle; }
+        }
+
+        public double OscAmplitude
+        {
+            get { return oscAmplitude; }
+        }
+
+        public double OscDcBias
+        {
+            get { return oscDcBias; }
+        }
+
+        public short OscWave
+        {
+            get { return oscWave; }
+        }
+
+        public double SweepMaxFrequency
+        {
+            get { return sweepMaxFrequency; }
+        }
+
+        public double SweepMinFrequency
+        {
+            get { return sweepMinFrequency; }
+        }
+
+        public string Sweep
+        {
+            get { return sweep; }
+        }
+
+        public string Integration
+        {
+            get { return integration; }
+        }
+
+        public string Delay
+        {
+            get { return delay; }
+        }
+
+        public short HarmonicOrder
+        {
+            get { return harmonicOrder; }
+        }
+
+        public short MeasurementMode
+        {
+            get { return measurementMode; }
+        }
+
+        public int AutoIntegration
+        {
+            get { return autoIntegration; }
+        }
+
+        public int SlowSweep
+        {
+            get { return slowSweep; }
+        }
+
+        public int AmplitudeCompression
+        {
+            get { return amplitudeCompression; }
+        }
+
+        public MeasuredDataParameter(DateTime dataTime, string dataTitle, double oscAmplitude, double oscDcBias, short oscWave,
+            double sweepMaxFrequency, double sweepMinFrequency, string sweep, string integration, string delay,
+            short harmonicOrder, short measurementMode, int autoIntegration, int slowSweep, int amplitudeCompression)
+        {
+            this.dataTime = dataTime;
+            this.dataTitle = dataTitle;
+            this.oscAmplitude = oscAmplitude;
+            this.oscDcBias = oscDcBias;
+            this.oscWave = oscWave;
+            this.sweepMaxFrequency = sweepMaxFrequency;
+            this.sweepMinFrequency = sweepMinFrequency;
+            this.sweep = sweep;
+            this.integration = integration;
+            this.delay = delay;
+            this.harmonicOrder = harmonicOrder;
+            this.measurementMode = measurementMode;
+            this.autoIntegration = autoIntegration;
+            this.slowSweep = slowSweep;
+            this.amplitudeCompression = amplitudeCompression;
+        }
+    }
 }
