@@ -418,6 +418,16 @@ namespace GraphLib
             return new RectangleF();
         }
 
+        /// <summary>
+        /// Invalidate(true) reaches only direct children on Mono, so the graph panel, nested
+        /// deeper, is invalidated with the form.
+        /// </summary>
+        protected override void OnInvalidated(InvalidateEventArgs e)
+        {
+            base.OnInvalidated(e);
+            innerPanel.Invalidate();
+        }
+
         #region << ビットマップ>>
         /// <summary>
         /// グラフを描画したビットマップを取得する

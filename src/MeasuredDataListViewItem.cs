@@ -37,7 +37,8 @@ namespace GraphLib{
 			}
 			// Column order: mode, point count, 1-based trace number, a blank column, colour swatch
 			// 1, width 1, colour swatch 2, width 2.
-			this.SubItems.Add(modeString);
+			// The mode column's Tag keeps the trace's analysis mode for apply().
+			this.SubItems.Add(modeString).Tag = data.Contents[traceIndex].Analysis;
 			this.SubItems.Add(data.Contents[traceIndex].Count.ToString());
 			this.SubItems.Add((traceIndex+1).ToString());
 			this.SubItems.Add("");
@@ -83,12 +84,12 @@ namespace GraphLib{
 			}
 		}
 		/// <summary>
-		/// The first column's Tag must hold an AnalysisMode or null; any other type makes the cast
+		/// The mode column's Tag must hold an AnalysisMode or null; any other type makes the cast
 		/// throw.
 		/// </summary>
 		public void apply(){
 			MeasuredData measuredData = (MeasuredData)Tag;
-			measuredData.Contents[traceIndex].Analysis = (AnalysisMode)this.SubItems[0].Tag;
+			measuredData.Contents[traceIndex].Analysis = (AnalysisMode)this.SubItems[1].Tag;
 
 		}
 		public MeasuredData Data

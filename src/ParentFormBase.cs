@@ -501,8 +501,10 @@ namespace GraphLib
 
                 GraphForm graphForm = new GraphForm(datas, graphSetting, axisSet,this.cursorMode);
                 graphForm.MdiParent = this;
-                graphForm.WindowState = FormWindowState.Maximized;
                 graphForm.Show();
+                // Maximized once shown: Mono copies the menu bar for a maximized child, and the
+                // copy must be taken after activation has enabled the graph menus.
+                graphForm.WindowState = FormWindowState.Maximized;
                 checkGraph(graphForm);
 
             }
