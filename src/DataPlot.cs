@@ -337,8 +337,8 @@ namespace GraphLib {
       this.channel = channel;
       this.series = series;
       // The step is about 2% of the cursor's point count. For example, 500 points give a step of
-      // 10. Under 50 points the step is 0.
-      this.delta = dataCursor.Count / 50;
+      // 10. Under 100 points the step is 1, so the cursor still moves.
+      this.delta = Math.Max(1, dataCursor.Count / 50);
     }
 
     public void moveTo(PointF location) {
