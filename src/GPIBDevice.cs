@@ -98,7 +98,7 @@ namespace GraphLib
             this.SendString(str);
             MemoryStream stream = new MemoryStream();
             // Data is read in 1024 byte blocks, and only the count reported in ibcntl is written
-            // from each block.
+            // from each block, until END, or ERR when a read times out with no reply.
             byte[] buf = new byte[1024];
             int sta;
             do
@@ -106,7 +106,7 @@ namespace GraphLib
                 System.Threading.Thread.Sleep(10);
                 sta = this.langInt.ibrd(device, buf, buf.Length);
                 stream.Write(buf, 0, (int)langInt.ibcntl);
-            } while ((sta & 8192) == 0);
+            } while ((sta & 8192) == 0 && (sta & gpibConstants.ERR) == 0);
             // The position is reset so callers read from the start of the stream.
             stream.Position = 0;
             return stream;

@@ -273,6 +273,7 @@ namespace GraphLib
             // 
             this.deviceRemoteMenu.Index = 0;
             this.deviceRemoteMenu.Text = "device_remote";
+            this.deviceRemoteMenu.Click += new System.EventHandler(this.deviceRemoteMenu_Click);
             // 
             // deviceConnectionMenu
             // 
@@ -766,6 +767,43 @@ namespace GraphLib
             }
 
         }
+        /// <summary>
+        /// A console to the device of the current connection, asked for first when there is
+        /// none; the device is closed with the console.
+        /// </summary>
+        private void deviceRemoteMenu_Click(object sender, System.EventArgs e)
+        {
+            if (this.currentDeviceSetting == null)
+            {
+                deviceConnectionMenu_Click(sender, e);
+            }
+            if (this.currentDeviceSetting == null)
+            {
+                return;
+            }
+            DeviceInterface device;
+            try
+            {
+                device = DeviceFactoryBase.OpenDevice(this.currentDeviceSetting);
+            }
+            catch (Exception)
+            {
+                Utility.showErrorMessage("Failed to open device.");
+                return;
+            }
+            using (device)
+            using (Form dialog = new Form())
+            {
+                DeviceControlPanel panel = new DeviceControlPanel();
+                panel.Controller = new DeviceInterfaceController(device);
+                panel.Dock = DockStyle.Fill;
+                dialog.Text = this.currentDeviceSetting.Name;
+                dialog.ClientSize = panel.Size;
+                dialog.Controls.Add(panel);
+                dialog.ShowDialog(this);
+            }
+        }
+
         #region ProgressiveCommandExecuter メンバ
 
         /// <summary>
