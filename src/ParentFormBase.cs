@@ -212,6 +212,7 @@ namespace GraphLib
             this.fileSaveMenu.Enabled = false;
             this.fileSaveMenu.Index = 3;
             this.fileSaveMenu.Text = "file_save";
+            this.fileSaveMenu.Click += new System.EventHandler(this.fileSaveMenu_Click);
             // 
             // menuItem4
             // 
@@ -801,6 +802,28 @@ namespace GraphLib
                 dialog.ClientSize = panel.Size;
                 dialog.Controls.Add(panel);
                 dialog.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Writes the active data of the active graph as CSV, headed by its graph type.
+        /// </summary>
+        private void fileSaveMenu_Click(object sender, System.EventArgs e)
+        {
+            GraphForm graphForm = (GraphForm)ActiveMdiChild;
+            if (graphForm != null && graphForm.ActiveData != null && saveFileDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                try
+                {
+                    using (System.IO.FileStream stream = System.IO.File.Create(saveFileDialog.FileName))
+                    {
+                        graphForm.ActiveData.writeToStream(stream, graphForm.ActiveData.AxisSet);
+                    }
+                }
+                catch (Exception)
+                {
+                    Utility.showErrorMessage("Failed to write file.");
+                }
             }
         }
 
