@@ -10,7 +10,6 @@ namespace GraphLib
     /// </summary>
     public class GraphSettingForm : Form, GraphSettingFormInterface
     {
-        private System.ComponentModel.IContainer components = null;
         private DataSettingPanel dataSettingPanel;
         private Label labelGraphType;
         private ComboBox comboBoxGraphType;
@@ -124,15 +123,6 @@ namespace GraphLib
             dataSettingPanel.applyOperationMode();
             this.DialogResult = DialogResult.OK;
             this.Close();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         #region Windows Form Designer generated code
