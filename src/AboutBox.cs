@@ -16,7 +16,7 @@ namespace GraphLib
         {
             InitializeComponent();
             this.labelProductName.Text = Application.ProductName;
-            this.labelVersion.Text = "Version " + Application.ProductVersion;
+            this.labelVersion.Text = "Version " + typeof(AboutBox).Assembly.GetName().Version;
         }
 
         private void InitializeComponent()
