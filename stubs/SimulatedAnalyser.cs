@@ -35,9 +35,7 @@ namespace SimulatedFra
         public void Write(string command)
         {
             string[] words = command.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            reply = new byte[0];
-            position = 0;
-            replied = false;
+            Clear();
             if (words.Length == 1 && words[0].Equals("*IDN?", StringComparison.OrdinalIgnoreCase))
             {
                 reply = Encoding.ASCII.GetBytes((Environment.GetEnvironmentVariable("FRA_SIM_IDN") ?? "") + "\n");
