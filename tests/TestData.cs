@@ -3,6 +3,9 @@ using System.IO;
 using System.Text;
 using GraphLib;
 
+// libgdiplus draws text through pango, which is not thread-safe: the tests draw one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GraphLib.Tests
 {
     /// <summary>
