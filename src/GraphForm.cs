@@ -94,9 +94,9 @@ namespace GraphLib
         /// <returns></returns>
         public override bool PreProcessMessage(ref Message msg)
         {
-            // Only WM_KEYDOWN is handled here; every other message, and any key not matched below,
-            // falls through to the base handler.
-            if (msg.Msg == 0x100)
+            // Only WM_KEYDOWN with an active plot is handled here; every other message, and any key
+            // not matched below, falls through to the base handler.
+            if (msg.Msg == 0x100 && activeData != null)
             {
                 // Bit 30 of lParam is the previous key state; when it is clear this is a fresh
                 // press, so the repeat count restarts.
@@ -241,13 +241,13 @@ namespace GraphLib
             // swallowed, leaving the labels unchanged.
             try
             {
-                // In data mode the readout comes from the stored datum at the cursor index, and x
-                // and y are ignored.
+                // In data mode the readout comes from the active data's datum at the cursor index
+                // on the dragged trace, and x and y are ignored.
                 if (cursorMode == CursorMode.Data)
                 {
                     // データカーソルの場合
-                    MeasuredData md = measuredData[dataCursorDragger.channel];
-                    MeasuredDataContent content = md.Contents[dataCursorDragger.series];
+                    MeasuredData md = activeData.MeasuredData;
+                    MeasuredDataContent content = md.Contents[dataCursorDragger.channel];
                     Data datum = content[dataCursor.Index];
 
                     // Items 0 to 2 match labelHorizon, labelVertical1 and labelVertical2 in the
@@ -316,7 +316,8 @@ namespace GraphLib
             float minDistance = float.PositiveInfinity;
             DataPlot nearestPlot = null;
             // Only traces with ShowDataCursor set count. If none does, nearestPlot stays null and
-            // the active data is cleared.
+            // the active data is cleared. After a paint error there are no plots to pick from.
+            if (dataPlots == null) return;
             foreach (DataPlot dp in dataPlots)
             {
                 for ( int traceIndex = 0; traceIndex < dp.MeasuredData.Contents.Count; traceIndex++ )
@@ -716,7 +717,7 @@ namespace GraphLib
         {
             // The plot after the active one is chosen, wrapping to the first. If the active plot
             // is last or not found, index 0 is used.
-            if (dataPlots.Length > 0)
+            if (dataPlots != null && dataPlots.Length > 0)
             {
                 DataPlot newActive = dataPlots[0];
                 for (int i = 0; i < dataPlots.Length - 1; i++)
