@@ -156,6 +156,7 @@ namespace GraphLib
             // 
             // columnAnalysisMode
             // 
+            this.columnAnalysisMode.Name = "analysis";
             this.columnAnalysisMode.Text = "Analysis mode";
             // 
             // columnDataCount
