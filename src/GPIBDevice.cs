@@ -172,16 +172,19 @@ namespace GraphLib
             LangInt li = new LangInt();
             GpibConstants constant = new GpibConstants();
             // The device is opened with a 10 s timeout and cleared straight away; a failure at
-            // either step throws.
+            // either step releases what was opened and throws.
             int deviceRef = li.ibdev(boardIndex, primaryAddressOfDevice, secondaryAddressOfDevice,
                 constant.T10s, enableEndMessage, disableEosMode);
             if ((li.ibsta & constant.ERR) != 0)
             {
+                li.Dispose();
                 throw new Exception("Unable to open board.");
             }
             li.ibclr(deviceRef);
             if ((li.ibsta & constant.ERR) != 0)
             {
+                li.ibonl(deviceRef, 0);
+                li.Dispose();
                 throw new Exception("Unable to clear device.");
             }
             return new GPIBDevice(li, deviceRef, boardIndex, primaryAddressOfDevice, secondaryAddressOfDevice,
@@ -209,13 +212,15 @@ namespace GraphLib
             string name;
             try
             {
-                // The device opened here is not closed in this method.
-                GPIBDevice dev = GPIBDevice.Open(address);
-                // The name is the second comma-separated field of the *IDN? reply; any failure,
-                // including a reply with no comma, gives an empty string.
-                string str = dev.ReadString("*IDN?");
-                string[] strs = str.Split(',');
-                name = strs[1];
+                // The device opened here is closed before this method returns.
+                using (GPIBDevice dev = GPIBDevice.Open(address))
+                {
+                    // The name is the second comma-separated field of the *IDN? reply; any
+                    // failure, including a reply with no comma, gives an empty string.
+                    string str = dev.ReadString("*IDN?");
+                    string[] strs = str.Split(',');
+                    name = strs[1];
+                }
             }
             catch (System.Exception)
             {

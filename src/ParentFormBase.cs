@@ -580,8 +580,8 @@ namespace GraphLib
                     }
                 }
                     // Any failure from here on, including a failed read, shows one generic message
-                    // and keeps the stored setting.
-                    DeviceInterface device = DeviceFactoryBase.OpenDevice(this.currentDeviceSetting);
+                    // and keeps the stored setting. The device is closed once its data are shown.
+                    using (DeviceInterface device = DeviceFactoryBase.OpenDevice(this.currentDeviceSetting))
 
                   
                     {

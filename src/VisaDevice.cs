@@ -60,7 +60,10 @@ namespace GraphLib {
           byte[] strtmp = message.Read(64);
           bw.Write(strtmp);
         } while (message.LastStatus != 0);
-      } catch (Exception) { }
+      } catch (Exception ex) {
+        // A time-out or I/O error cuts the data short, so it fails the read.
+        throw new IOException("Failed to read from device.", ex);
+      }
       // Rewound so the caller can read from the start. The BinaryWriter is left open because
       // disposing it would close the stream.
       ms.Position = 0;
@@ -120,8 +123,14 @@ namespace GraphLib {
       int ti = 0;
       string st = "";
       IMessage message = (IMessage)rm.Open(resourceName, em, ti, st);
-      message.SetAttribute(AttributeConstants.VI_ATTR_TMO_VALUE, 30000); //応答締め切り　30秒デフォルト
-      message.Clear();
+      try {
+        message.SetAttribute(AttributeConstants.VI_ATTR_TMO_VALUE, 30000); //応答締め切り　30秒デフォルト
+        message.Clear();
+      } catch (Exception) {
+        // The session is closed again when the device cannot be set up.
+        message.Close();
+        throw;
+      }
       return new VisaDevice(message, resourceName);
     }
 
