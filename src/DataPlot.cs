@@ -147,6 +147,7 @@ namespace GraphLib {
         mx.Scale(width, height);
         pointCollection[ch][index].CopyTo(transformedCollection[ch][index], 0);
         mx.TransformPoints(transformedCollection[ch][index]);
+        mx.Dispose();
         // DrawLines needs at least two points, so a single sample is drawn as a dot one pen-width
         // across.
         if (transformedCollection[ch][index].Length > 1) {

@@ -97,8 +97,11 @@ namespace GraphLib
             colorLabelList2 = new List<Label>();
             widthTextList2 = new List<TextBox>();
             // Editor controls sit in fixed columns 4 to 8; the columns before them are left to the
-            // ListView's own item text.
+            // ListView's own item text. The editors of an earlier call are disposed.
+            Control[] oldControls = new Control[this.Controls.Count];
+            this.Controls.CopyTo(oldControls, 0);
             this.Controls.Clear();
+            foreach (Control control in oldControls) control.Dispose();
             foreach (MeasuredDataListViewItem item in this.Items)
             {
                 MeasuredData data = (MeasuredData)item.Tag;
@@ -161,6 +164,11 @@ namespace GraphLib
             this.Controls.Remove(widthTextList1[row]);
             this.Controls.Remove(colorLabelList2[row]);
             this.Controls.Remove(widthTextList2[row]);
+            checkboxList[row].Dispose();
+            colorLabelList1[row].Dispose();
+            widthTextList1[row].Dispose();
+            colorLabelList2[row].Dispose();
+            widthTextList2[row].Dispose();
 
             checkboxList.RemoveAt(row);
             colorLabelList1.RemoveAt(row);

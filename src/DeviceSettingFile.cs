@@ -13,16 +13,17 @@ namespace GraphLib
 		/// <summary>
 		/// Blocks of "key value" lines are separated by empty lines, and keys ignore case. A block
 		/// is added only when an empty line ends it. On an I/O error, the blocks read so far are
-		/// returned.
+		/// returned and the file is closed.
 		/// </summary>
 		public static DeviceSettingList read(string filename)
 		{
 			DeviceSettingList deviceList = new DeviceSettingList();
+			StreamReader reader = null;
 
 			try
 			{
 				FileInfo fileInfo = new FileInfo(filename);
-				StreamReader reader = fileInfo.OpenText();
+				reader = fileInfo.OpenText();
 
 				string name = "";
 				string usbSerialNo = "";
@@ -67,17 +68,17 @@ namespace GraphLib
 						{
 							name = splitedLine[1];
 						}
-						else if (splitedLine[0].Equals("interface", StringComparison.CurrentCultureIgnoreCase))
+						else if (splitedLine[0].Equals("interface", StringComparison.OrdinalIgnoreCase))
 						{
 							deviceInterface = splitedLine[1];
 						}
-						else if (splitedLine[0].Equals("usbserialno", StringComparison.CurrentCultureIgnoreCase))
+						else if (splitedLine[0].Equals("usbserialno", StringComparison.OrdinalIgnoreCase))
 						{
 							usbSerialNo = splitedLine[1];
 						}
 						else
 						{
-							if (splitedLine[0].Equals("gpibaddress", StringComparison.CurrentCultureIgnoreCase))
+							if (splitedLine[0].Equals("gpibaddress", StringComparison.OrdinalIgnoreCase))
 							{
 								gpibAddress = splitedLine[1];
 							}
@@ -89,6 +90,10 @@ namespace GraphLib
 			catch (Exception)
 			{
 
+			}
+			finally
+			{
+				if (reader != null) reader.Close();
 			}
 			return deviceList;
 		}
@@ -105,20 +110,23 @@ namespace GraphLib
 			try
 			{
 				FileInfo fileInfo = new FileInfo(filename);
-				fileStream = fileInfo.Create();
-				writer = new StreamWriter(fileStream);
-				foreach (DeviceSetting info in deviceList)
+				// The writer and the file are closed on a failure too.
+				using (fileStream = fileInfo.Create())
+				using (writer = new StreamWriter(fileStream))
 				{
-					writer.WriteLine("Name\t{0}", info.name);
-					writer.WriteLine("Interface\t{0}", info.UseUSB ? "USB" : "GPIB");
-					writer.WriteLine("USBSerialNo\t{0}", info.USBSerialNo);
-					writer.WriteLine("GPIBAddress\t{0}", info.gpibAddress);
+					foreach (DeviceSetting info in deviceList)
+					{
+						writer.WriteLine("Name\t{0}", info.name);
+						writer.WriteLine("Interface\t{0}", info.UseUSB ? "USB" : "GPIB");
+						writer.WriteLine("USBSerialNo\t{0}", info.USBSerialNo);
+						writer.WriteLine("GPIBAddress\t{0}", info.gpibAddress);
 
-					writer.WriteLine();
+						writer.WriteLine();
+					}
+					writer.Close();
+					fileStream.Close();
+					return true;
 				}
-				writer.Close();
-				fileStream.Close();
-				return true;
 			}catch(Exception){
 				return false;
 			}

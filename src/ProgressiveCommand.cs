@@ -47,9 +47,10 @@ namespace GraphLib {
       // during a long execute() on the UI thread. This also lets UI events re-enter during the
       // command.
       System.Windows.Forms.Application.DoEvents();
-      // Reads the field twice, so a handler removed on another thread between the check and the
-      // call can still leave it null.
-      if (progress != null) { progress(this, new ProgressEventArgs(status, degree)); }
+      // The field is read once, so a handler removed on another thread cannot leave it null
+      // between the check and the call.
+      ProgressEventHandler handler = progress;
+      if (handler != null) { handler(this, new ProgressEventArgs(status, degree)); }
     }
 
     public abstract T execute();

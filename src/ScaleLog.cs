@@ -44,7 +44,7 @@ namespace GraphLib
         {
             double range = max - min;
             int digits = (int)range + 1;
-            min = Math.Pow(10, (int)min);
+            min = Math.Pow(10, Utility.truncate(min));
 
             List<double> list = new List<double>();
 
