@@ -178,7 +178,7 @@ namespace GraphLib
                         // The waveform value is used as an index into this array, so it must be 0,
                         // 1 or 2; any other value throws IndexOutOfRangeException.
                         string[] strWave = { "SIN", "SQR", "TRI" };
-                        strBuilder.Append(string.Format("OSC waveform: {0}  ", strWave[(int)data.Parameter.OscWave]));
+                        strBuilder.Append(string.Format("OSC waveform: {0}  ", strWave[data.Parameter.OscWave]));
                     }
 
                     // sweep min frequency

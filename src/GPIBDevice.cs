@@ -105,7 +105,7 @@ namespace GraphLib
             {
                 System.Threading.Thread.Sleep(10);
                 sta = this.langInt.ibrd(device, buf, buf.Length);
-                stream.Write(buf, 0, (int)langInt.ibcntl);
+                stream.Write(buf, 0, langInt.ibcntl);
             } while ((sta & 8192) == 0 && (sta & gpibConstants.ERR) == 0);
             // The position is reset so callers read from the start of the stream.
             stream.Position = 0;

@@ -206,7 +206,7 @@ namespace GraphLib
             setCursorPos(scalePoint(e.Location));
 
             // ドラッグしたときにデータカーソルを移動
-            dataCursorDragger.moveTo((PointF)e.Location);
+            dataCursorDragger.moveTo(e.Location);
 
             // Since the counter is shared, a window's updates also depend on moves seen by other
             // windows.
@@ -326,8 +326,8 @@ namespace GraphLib
                     // depends only on the plot and the point.
                     if (dp.MeasuredData.TraceSettings[traceIndex].ShowDataCursor)
                     {
-                        PointF p = dp.getNearestPoint((PointF)e.Location);
-                        float distance = Utility.distance(p, (PointF)e.Location);
+                        PointF p = dp.getNearestPoint(e.Location);
+                        float distance = Utility.distance(p, e.Location);
                         if (distance < minDistance)
                         {
                             nearestPlot = dp;
@@ -735,7 +735,7 @@ namespace GraphLib
         /// <summary>
         /// アクティブかどうか?
         /// </summary>
-        public bool IsActive { get { return (Form)this.MdiParent.ActiveMdiChild == this; } }
+        public bool IsActive { get { return this.MdiParent.ActiveMdiChild == this; } }
 
         /// <summary>
         /// フォームに対応するグラフの名前を返す。
@@ -771,8 +771,8 @@ namespace GraphLib
                     {
                         if (dp.MeasuredData.TraceSettings[traceIndex].ShowDataCursor)
                         {
-                            PointF p = dp.getNearestPoint((PointF)location);
-                            float distance = Utility.distance(p, (PointF)location);
+                            PointF p = dp.getNearestPoint(location);
+                            float distance = Utility.distance(p, location);
                             if (distance < curveDistance)
                             {
                                 nearestPlot = dp;
@@ -801,7 +801,7 @@ namespace GraphLib
                         for (int j = 0; j < dataCursor.DataPlot.AxisSet.VerticalAxes.Count; j++)
                         {
                             PointF plotPoint = dataCursor.GetLocation(indexOfTrace, j);
-                            double d = Utility.distance((PointF)location, new PointF(graphArea.X + graphArea.Width * plotPoint.X, graphArea.Y + graphArea.Height * plotPoint.Y));
+                            double d = Utility.distance(location, new PointF(graphArea.X + graphArea.Width * plotPoint.X, graphArea.Y + graphArea.Height * plotPoint.Y));
                             // NaN distances, as for points outside the data, are skipped.
                             if (!double.IsNaN(d) && dist > d)
                             {
@@ -835,7 +835,7 @@ namespace GraphLib
                     dataCursorDragger.dragStart(dataCursor, index, axisIndex2);
                     // Moving straight to the press point snaps the cursor before any drag move
                     // arrives.
-                    dataCursorDragger.moveTo((PointF)location);
+                    dataCursorDragger.moveTo(location);
                 }
             }
             catch (Exception)

@@ -749,7 +749,7 @@ namespace GraphLib
             {
                 // The bitmap is disposed after copying, so SetDataObject with copy set to true
                 // must put a copy on the clipboard that outlives it.
-                using (Bitmap bitmap = (Bitmap)graphForm.getBitmap())
+                using (Bitmap bitmap = graphForm.getBitmap())
                 {
                     Clipboard.SetDataObject(bitmap, true);
                 }
