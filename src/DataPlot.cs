@@ -235,8 +235,7 @@ namespace GraphLib {
     /// <param name="index">垂直軸（0：第１垂直軸、1：第２垂直軸）</param>
     /// <returns></returns>
     public PointF[] TransformedPoints(int ch, int index) {
-      PointF[] pf = transformedCollection[ch][index];
-      return pf;
+      return transformedCollection[ch][index];
     }
 
     /// <summary>

@@ -277,8 +277,6 @@ namespace GraphLib
 			{
                 if (SelectedItem != null)
                 {
-                    AnalysisMode mode = (AnalysisMode)((RadioButton)sender).Tag;
-
                     // The radio button's Tag is stored as the item's analysis value, so each
                     // button's Tag must hold an AnalysisMode.
                     SelectedItem["analysis"] = ((RadioButton)sender).Tag;

@@ -630,13 +630,12 @@ namespace GraphLib
                 drawAxisCaption(this.axisSet.Vertical2, rectGraph);
             }
             calcSpace(ref rectGraph);   // 描画領域を計算
-            RectangleF rectGraphArea = rectGraph;
 
             this.drawGraphArea(rectGraph);  // グラフエリアの描画
 
             Hashtable h = new Hashtable();
             // The returned rectangle is the final plot area after all reductions.
-            h["graphArea"] = rectGraphArea;
+            h["graphArea"] = rectGraph;
             return h;
         }
 

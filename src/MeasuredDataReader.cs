@@ -24,9 +24,7 @@ namespace GraphLib
             double d = base.ReadDouble();
             byte[] bytes = BitConverter.GetBytes(d);
             byte[] littleEndian = convertToLittleEndian(bytes);
-            double d2 = BitConverter.ToDouble(littleEndian, 0);
-
-            return d2;
+            return BitConverter.ToDouble(littleEndian, 0);
         }
 
         /// <summary>
@@ -40,9 +38,7 @@ namespace GraphLib
             float f = base.ReadSingle();
             byte[] bytes = BitConverter.GetBytes(f);
             byte[] littleEndian = convertToLittleEndian(bytes);
-            float f2 = BitConverter.ToSingle(littleEndian, 0);
-
-            return f2;
+            return BitConverter.ToSingle(littleEndian, 0);
         }
 
         /// <summary>
@@ -56,9 +52,7 @@ namespace GraphLib
             int i = base.ReadInt32();
             byte[] bytes = BitConverter.GetBytes(i);
             byte[] littleEndian = convertToLittleEndian(bytes);
-            int i2 = BitConverter.ToInt32(littleEndian, 0);
-
-            return i2;
+            return BitConverter.ToInt32(littleEndian, 0);
         }
 
         /// <summary>
@@ -72,9 +66,7 @@ namespace GraphLib
             short s = base.ReadInt16();
             byte[] bytes = BitConverter.GetBytes(s);
             byte[] littleEndian = convertToLittleEndian(bytes);
-            short s2 = BitConverter.ToInt16(littleEndian, 0);
-
-            return s2;
+            return BitConverter.ToInt16(littleEndian, 0);
         }
 
         /// <summary>

@@ -468,7 +468,7 @@ namespace GraphLib
         /// </summary>
         private void openAndShowSetting(GraphForm target, MeasuredData measuredData)
         {
-            GraphSettingFormInterface form = null;
+            GraphSettingFormInterface form;
             if (target != null)
             {
                 GraphSetting initGraphSetting = target.GraphSetting;
@@ -847,8 +847,7 @@ namespace GraphLib
                 // Lets the status strip repaint before the blocking command starts.
                 Application.DoEvents();
                 command.Progress += new ProgressEventHandler(command_Progress);
-                T ret = command.execute();
-                return ret;
+                return command.execute();
             }
             finally
             {

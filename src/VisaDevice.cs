@@ -39,8 +39,7 @@ namespace GraphLib {
       System.Text.StringBuilder sb = new System.Text.StringBuilder();
       try {
         do {
-          string strtmp = message.ReadString(64);
-          sb.Append(strtmp);
+          sb.Append(message.ReadString(64));
         } while (message.LastStatus != 0);
       } catch (Exception) { }
       return sb.ToString();
@@ -57,8 +56,7 @@ namespace GraphLib {
       System.IO.BinaryWriter bw = new System.IO.BinaryWriter(ms);
       try {
         do {
-          byte[] strtmp = message.Read(64);
-          bw.Write(strtmp);
+          bw.Write(message.Read(64));
         } while (message.LastStatus != 0);
       } catch (Exception ex) {
         // A time-out or I/O error cuts the data short, so it fails the read.
@@ -119,10 +117,7 @@ namespace GraphLib {
       // Opens without a lock and with a zero open timeout. The 30000 ms I/O timeout is applied
       // afterwards, and the device is cleared before first use.
       IResourceManager rm = new ResourceManagerClass();
-      AccessMode em = AccessMode.NO_LOCK;
-      int ti = 0;
-      string st = "";
-      IMessage message = (IMessage)rm.Open(resourceName, em, ti, st);
+      IMessage message = (IMessage)rm.Open(resourceName, AccessMode.NO_LOCK, 0, "");
       try {
         message.SetAttribute(AttributeConstants.VI_ATTR_TMO_VALUE, 30000); //応答締め切り　30秒デフォルト
         message.Clear();
