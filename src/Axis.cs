@@ -20,14 +20,14 @@ namespace GraphLib{
 		private float length;
 
 		AxisSetting setting;
-		private DataOperator o;
+		private DataOperator dataOperator;
 
 		/// <summary>
 		/// Both range limits stay at 0 and the setting is a default AxisSetting, so every flag is
 		/// false, margins are zero and fonts and format are null.
 		/// </summary>
 		public Axis(DataType dataType,Scale scale){
-			o = new DataOperator(dataType,scale);
+			dataOperator = new DataOperator(dataType,scale);
 			this.axisType = Axis.AxisType.Horizon;
 			this.dataType = dataType;
 			measuredData = null;
@@ -52,7 +52,7 @@ namespace GraphLib{
 			this.maxRange = maxRange;
 			this.minRange = minRange;
 			
-			o = new DataOperator(dataType,scale);
+			dataOperator = new DataOperator(dataType,scale);
 		}
 		/// <summary>
 		/// Two axes are equal when data type and scale match; caption, range and settings are
@@ -73,31 +73,31 @@ namespace GraphLib{
 		}
 		public double scaleData(Data data){
 			
-			return o.normalize(data);
+			return dataOperator.normalize(data);
 		}
 		public double getDisplayedValue(Data data){
-			return o.getValue(data);
+			return dataOperator.getValue(data);
 		}
 
 		public string formatValue(double value){
 			return Utility.formatValueWithPrefix(this.ScaleFormat,value);
 		}
 		public double getDefaultMinRange(){
-			double min = o.getMin(measuredData);
+			double min = dataOperator.getMin(measuredData);
 
 			if (double.IsNaN(min))
 				min = scale.DefaultMin;
 			return min;
 		}
 		public double getDefaultMaxRange(){
-			double max = o.getMax(measuredData);
+			double max = dataOperator.getMax(measuredData);
 			if (double.IsNaN(max))
 				max = scale.DefaultMax;
 			return max;
 		}
 	
 		public bool isAcceptable(MeasuredData measuredData){
-			return o.isAcceptable(measuredData);
+			return dataOperator.isAcceptable(measuredData);
 		}
 		/// <summary>
 		/// location is a fraction of Length. Example: Length 200 with both margins 20 gives low =

@@ -55,13 +55,13 @@ namespace GraphLib
 				// Runs of CR and LF collapse into one CRLF. Replies that are empty or only line
 				// breaks add nothing to the log.
 				Regex regex = new Regex(@"[\r\n]+");
-				string tmp = regex.Replace(response, "\r\n");
+				string logText = regex.Replace(response, "\r\n");
 
-				if (tmp != "" && tmp != "\r\n")
+				if (logText != "" && logText != "\r\n")
 				{
-					if (!tmp.EndsWith("\r\n"))
-						tmp += "\r\n";
-					this.textBoxLog.Text += tmp;
+					if (!logText.EndsWith("\r\n"))
+						logText += "\r\n";
+					this.textBoxLog.Text += logText;
 				}
 				this.textBoxCommand.Text = "";
 				this.textBoxCommand.Select();
@@ -85,17 +85,17 @@ namespace GraphLib
 			Regex regex = new Regex(@"[\r\n]+");
 			// Lets the logged command show before the call to the device blocks.
 			Application.DoEvents();
-			string tmp = controller.getResponse(command);
-			string tmp2 = regex.Replace(tmp, "\r\n");
+			string response = controller.getResponse(command);
+			string logText = regex.Replace(response, "\r\n");
 
-			if (tmp2 != "" && tmp2 != "\r\n")
+			if (logText != "" && logText != "\r\n")
 			{
-				if (!tmp2.EndsWith("\r\n"))
-					tmp2 += "\r\n";
-				this.textBoxLog.Text += tmp2;
+				if (!logText.EndsWith("\r\n"))
+					logText += "\r\n";
+				this.textBoxLog.Text += logText;
 			}
 			// The caller gets the reply unchanged; only the logged copy is normalised.
-			return tmp;
+			return response;
 		}
 
 		/// <summary>

@@ -82,7 +82,7 @@ namespace GraphLib
         /// </summary>
         public static DeviceInterface OpenDevice(DeviceSetting device)
         {
-            DeviceInterface socket;
+            DeviceInterface gpibDevice;
 
             if (device.UseUSB)
             {
@@ -91,7 +91,7 @@ namespace GraphLib
 
             try
             {
-                socket = GPIBDevice.Open(0, device.GPIBAddress, 0, 1, 0);
+                gpibDevice = GPIBDevice.Open(0, device.GPIBAddress, 0, 1, 0);
             }
             catch (Exception)
             {
@@ -100,7 +100,7 @@ namespace GraphLib
                 throw new Exception("Unable to open board.");
             }
 
-            return socket;
+            return gpibDevice;
         }
     }
 }

@@ -468,12 +468,12 @@ namespace GraphLib
 
             // The left margin is the widest Vertical1 label plus 2 mm for the tick; the right
             // margin uses Vertical2 the same way, and is just 2 mm when that axis is missing.
-            float lfOffsetX = this.calcHorizonalSpace(this.axisSet.Vertical1);
+            float lfOffsetX = this.calcHorizontalSpace(this.axisSet.Vertical1);
             lfOffsetX += Utility.millimeterToPixel(this.graphics, 2);
             rect.X += lfOffsetX;
             rect.Width -= lfOffsetX;
 
-            lfOffsetX = this.calcHorizonalSpace(this.axisSet.Vertical2);
+            lfOffsetX = this.calcHorizontalSpace(this.axisSet.Vertical2);
             lfOffsetX += Utility.millimeterToPixel(this.graphics, 2);
             rect.Width -= lfOffsetX;
 
@@ -493,7 +493,7 @@ namespace GraphLib
         /// <summary>
         /// Returns the width of the widest formatted scale label, or 0 when the axis is null.
         /// </summary>
-        private float calcHorizonalSpace(Axis verticalAxis)
+        private float calcHorizontalSpace(Axis verticalAxis)
         {
             float lf = 0;
             if (verticalAxis != null)

@@ -787,8 +787,8 @@ namespace GraphLib
                 }
 
                 // データカーソルを移動して終了。
-                int index = 0;
-                int axisIndex2 = 0;
+                int channel = 0;
+                int series = 0;
                 double minDistance = double.MaxValue;
                 // This reads dataCursor after ActiveData may have replaced it, so it searches the
                 // new plot's traces.
@@ -797,7 +797,7 @@ namespace GraphLib
                     if (dataCursor.DataPlot.MeasuredData.TraceSettings[indexOfTrace].ShowDataCursor)
                     {
                         double dist = double.MaxValue;
-                        int axisIndex1 = -1;
+                        int nearestSeries = -1;
                         for (int j = 0; j < dataCursor.DataPlot.AxisSet.VerticalAxes.Count; j++)
                         {
                             PointF plotPoint = dataCursor.GetLocation(indexOfTrace, j);
@@ -806,22 +806,22 @@ namespace GraphLib
                             if (!double.IsNaN(d) && dist > d)
                             {
                                 dist = d;
-                                axisIndex1 = j;
+                                nearestSeries = j;
                             }
                         }
                         // Only axis indices 0 and 1 can start a drag; a nearest match on any other
                         // axis is ignored.
-                        if (minDistance > dist && axisIndex1 == 0)
+                        if (minDistance > dist && nearestSeries == 0)
                         {
-                            index = indexOfTrace;
-                            axisIndex2 = 0;
+                            channel = indexOfTrace;
+                            series = 0;
                             minDistance = dist;
                             dataCursorDragging = true;
                         }
-                        else if (minDistance > dist && axisIndex1 == 1)
+                        else if (minDistance > dist && nearestSeries == 1)
                         {
-                            index = indexOfTrace;
-                            axisIndex2 = 1;
+                            channel = indexOfTrace;
+                            series = 1;
                             minDistance = dist;
                             dataCursorDragging = true;
                         }
@@ -832,7 +832,7 @@ namespace GraphLib
                 if (dataCursorDragging)
                 {
                     // データカーソルのドラッグを開始
-                    dataCursorDragger.dragStart(dataCursor, index, axisIndex2);
+                    dataCursorDragger.dragStart(dataCursor, channel, series);
                     // Moving straight to the press point snaps the cursor before any drag move
                     // arrives.
                     dataCursorDragger.moveTo(location);

@@ -91,11 +91,11 @@ namespace GraphLib
         /// <returns>リトル・エンディアン（.NET）のバイト列</returns>
         private byte[] convertToLittleEndian(byte[] bigEndian)
         {
-            byte[] leatleEndian = new byte[bigEndian.Length];
-            Array.Copy(bigEndian, 0, leatleEndian, 0, bigEndian.Length);
-            Array.Reverse(leatleEndian, 0, leatleEndian.Length);
+            byte[] littleEndian = new byte[bigEndian.Length];
+            Array.Copy(bigEndian, 0, littleEndian, 0, bigEndian.Length);
+            Array.Reverse(littleEndian, 0, littleEndian.Length);
 
-            return leatleEndian;
+            return littleEndian;
         }
 
         /// <summary>

@@ -614,14 +614,14 @@ namespace GraphLib
             // ActiveMdiChild is null when the last child closes, which disables the graph menus.
             GraphForm activeGraph = (GraphForm)this.ActiveMdiChild;
 
-            bool flag = activeGraph != null;
+            bool hasActiveGraph = activeGraph != null;
             foreach (MenuItem menuItem in this.graphMenuItems)
             {
-                menuItem.Enabled = flag;
+                menuItem.Enabled = hasActiveGraph;
             }
 
             
-            if (flag)
+            if (hasActiveGraph)
             {
                 checkGraph(activeGraph);
             }

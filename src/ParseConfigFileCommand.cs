@@ -18,8 +18,8 @@ namespace GraphLib{
 		public Hashtable execute()
 		{
 			try{
-				FileStream fileStdream = File.Open(filename,FileMode.Open,FileAccess.Read);
-				StreamReader configReader = new StreamReader(fileStdream);
+				FileStream fileStream = File.Open(filename,FileMode.Open,FileAccess.Read);
+				StreamReader configReader = new StreamReader(fileStream);
 
 				Hashtable hashtable = new Hashtable();
 				
@@ -34,7 +34,7 @@ namespace GraphLib{
 					}
 				}
 				configReader.Close();
-				fileStdream.Close();
+				fileStream.Close();
 				return hashtable;
 
 			}catch(Exception e){

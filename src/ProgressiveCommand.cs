@@ -20,8 +20,8 @@ namespace GraphLib {
         ProgressEventHandler handler;
         do {
           handler = current;
-          ProgressEventHandler newEventHanlder = (ProgressEventHandler)Delegate.Combine(handler, value);
-          current = System.Threading.Interlocked.CompareExchange(ref progress, newEventHanlder, handler);
+          ProgressEventHandler newEventHandler = (ProgressEventHandler)Delegate.Combine(handler, value);
+          current = System.Threading.Interlocked.CompareExchange(ref progress, newEventHandler, handler);
         } while (current != handler);
       }
       // Same retry loop as add, using Delegate.Remove. Removing a handler that is not subscribed
@@ -31,8 +31,8 @@ namespace GraphLib {
         ProgressEventHandler handler;
         do {
           handler = current;
-          ProgressEventHandler newEventHanlder = (ProgressEventHandler)Delegate.Remove(handler, value);
-          current = System.Threading.Interlocked.CompareExchange(ref progress, newEventHanlder, handler);
+          ProgressEventHandler newEventHandler = (ProgressEventHandler)Delegate.Remove(handler, value);
+          current = System.Threading.Interlocked.CompareExchange(ref progress, newEventHandler, handler);
         } while (current != handler);
       }
     }
