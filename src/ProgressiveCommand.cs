@@ -12,9 +12,9 @@ namespace GraphLib {
     /// <summary>
     /// 進捗状態を通知するイベント
     /// </summary>
-    public new event ProgressEventHandler Progress {
+    public event ProgressEventHandler Progress {
       // Lock-free subscribe. It retries Combine plus CompareExchange until no other thread swapped
-      // the delegate in between. This replaces the inherited Progress event through 'new'.
+      // the delegate in between.
       add {
         ProgressEventHandler current = progress;
         ProgressEventHandler handler;
