@@ -72,8 +72,8 @@ namespace GraphLib
 				}
 				else
 				{
-					max = 1.0f;
-					min = -1.0f;
+					max = 1.0;
+					min = -1.0;
 				}
 			}
 
