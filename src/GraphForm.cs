@@ -250,28 +250,26 @@ namespace GraphLib
                     MeasuredDataContent content = md.Contents[dataCursorDragger.channel];
                     Data datum = content[dataCursor.Index];
 
-                    // Items 0 to 2 match labelHorizon, labelVertical1 and labelVertical2 in the
-                    // order they were added in InitializeComponent.
-                    statusStrip.Items[0].Text = axisSet.Horizontal.formatValue(axisSet.Horizontal.getDisplayedValue(datum)) + axisSet.Horizontal.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
-                    statusStrip.Items[1].Text = axisSet.Vertical1.formatValue(axisSet.Vertical1.getDisplayedValue(datum)) + axisSet.Vertical1.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
+                    labelHorizon.Text = axisSet.Horizontal.formatValue(axisSet.Horizontal.getDisplayedValue(datum)) + axisSet.Horizontal.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
+                    labelVertical1.Text = axisSet.Vertical1.formatValue(axisSet.Vertical1.getDisplayedValue(datum)) + axisSet.Vertical1.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
 
                     if (axisSet.Vertical2 != null)
-                        statusStrip.Items[2].Text = axisSet.Vertical2.formatValue(axisSet.Vertical2.getDisplayedValue(datum)) + axisSet.Vertical2.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
+                        labelVertical2.Text = axisSet.Vertical2.formatValue(axisSet.Vertical2.getDisplayedValue(datum)) + axisSet.Vertical2.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
                     else
-                        statusStrip.Items[2].Text = "";
+                        labelVertical2.Text = "";
 
                 }
                 else
                 {
                     // データカーソル以外
-                    statusStrip.Items[0].Text = axisSet.Horizontal.formatValue(axisSet.Horizontal.getValueFromLocation(x)) + axisSet.Horizontal.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
+                    labelHorizon.Text = axisSet.Horizontal.formatValue(axisSet.Horizontal.getValueFromLocation(x)) + axisSet.Horizontal.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
                     // Both vertical readouts use the same y, so a second axis shows its own scale
                     // at the same height.
-                    statusStrip.Items[1].Text = axisSet.Vertical1.formatValue(axisSet.Vertical1.getValueFromLocation(y)) + axisSet.Vertical1.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
+                    labelVertical1.Text = axisSet.Vertical1.formatValue(axisSet.Vertical1.getValueFromLocation(y)) + axisSet.Vertical1.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
                     if (axisSet.Vertical2 != null)
-                        statusStrip.Items[2].Text = axisSet.Vertical2.formatValue(axisSet.Vertical2.getValueFromLocation(y)) + axisSet.Vertical2.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
+                        labelVertical2.Text = axisSet.Vertical2.formatValue(axisSet.Vertical2.getValueFromLocation(y)) + axisSet.Vertical2.getUnit(activeData.MeasuredData, graphSetting.IsUnitGain);
                     else
-                        statusStrip.Items[2].Text = "";
+                        labelVertical2.Text = "";
                 }
             }
             catch (Exception)
