@@ -70,9 +70,7 @@ namespace GraphLib
 
         public GPIBDevice openFromGPIB(int no)
         {
-			// Only the address comes from the settings; the other four arguments are fixed for
-			// every GPIB device.
-			return GPIBDevice.Open(0, deviceList[no].gpibAddress, 0, 1, 0);
+			return GPIBDevice.Open(deviceList[no].gpibAddress);
         }
 
 
@@ -91,7 +89,7 @@ namespace GraphLib
 
             try
             {
-                gpibDevice = GPIBDevice.Open(0, device.GPIBAddress, 0, 1, 0);
+                gpibDevice = GPIBDevice.Open(device.GPIBAddress);
             }
             catch (Exception)
             {
